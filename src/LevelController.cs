@@ -180,6 +180,7 @@ namespace Beck
         {
             Level.BallController = new BallController();
             Level.BallController.Ball = new Ball(pos, Level.World);
+            if (AU != null) AU.throw_chuck.Play();
             double angle = GetAngle(pos, target);
 
             //caps the mag for the ball to be thrown.
@@ -254,6 +255,7 @@ namespace Beck
         {
             if (lc != null)
             {
+                if (AU != null) AU.lazer_splash.Play();
                 OneShotController oneShotController = new OneShotController(new OneShotObject(lc.Laser.Position, 8, 0, 0, lc.Laser.Rotation));
                 Level.OneShotTable.Add(oneShotController.OneShot, oneShotController);
             }
@@ -266,6 +268,7 @@ namespace Beck
         {
             if (rc != null)
             {
+                if (AU != null) AU.missile_explo.Play();
                 OneShotController oneShotController = new OneShotController(new OneShotObject(rc.Rocket.Position, 7, 0, 0, rc.Rocket.Rotation));
                 Level.OneShotTable.Add(oneShotController.OneShot, oneShotController);
             }
@@ -356,6 +359,7 @@ namespace Beck
             // Lasers move at 7 times their unit direction.
             laserController.Laser.Velocity = laserController.Laser.LaserDirection * 7;
             this.Level.LaserTable.Add(laserController.Laser, laserController);
+            if (AU != null) AU.lazer_pew.Play();
         }
 
         /// <summary>
@@ -389,6 +393,7 @@ namespace Beck
             rocketController.Rocket.Velocity = Vector2.Normalize(elephantController.trunkDirection) * -5;
 
             this.Level.RocketTable.Add(rocketController.Rocket, rocketController);
+            if (AU != null) AU.missile_launch.Play();
         }
         /// <summary>
         /// This kills the player.
@@ -464,6 +469,7 @@ namespace Beck
             MakeSpiderDeath(deadEnemy);
 
             this.Level.EnemyTable.Remove(deadEnemy.Spider);
+            if (AU != null) AU.spider_death.Play();
             deadEnemy.SelfDestruct();
             deadEnemy = null;
         }
@@ -483,6 +489,7 @@ namespace Beck
             MakeEleDeath(deadEnemy);
 
             this.Level.EnemyTable.Remove(deadEnemy.Elephant);
+            if (AU != null) AU.ele_death.Play();
             deadEnemy.SelfDestruct();
             deadEnemy = null;
             
@@ -503,6 +510,7 @@ namespace Beck
             MakeRhinoDeath(deadEnemy);
 
             this.Level.EnemyTable.Remove(deadEnemy.Rhino);
+            if (AU != null) AU.rino_death.Play();
             deadEnemy.SelfDestruct();
             deadEnemy = null;
         }
@@ -839,6 +847,7 @@ namespace Beck
             {
                 this.MakeTeleport(this.Level.BallController.Ball.Position);
                 this.CatchBallRC();
+                if (AU != null) AU.recall_chuck.Play();
                 this.Level.PlayerController.Player.Charge -= 3;
             }
             // Keeps the current velocity, clears dynamics, then sets it 1.5 times faster. For
@@ -850,6 +859,7 @@ namespace Beck
                 this.Level.BallController.Ball.Body.ResetDynamics();
                 this.Level.BallController.Ball.Velocity = Vector2.Multiply(vel, 1.5f);
                 this.Level.PlayerController.Player.SuperChargeCooldown = 25;
+                if (AU != null) AU.super_chuck.Play();
                 this.Level.PlayerController.Player.Charge -= 3;
             }
 
@@ -1196,6 +1206,7 @@ namespace Beck
                 if (!rightSide(((Ball)fixA.UserData), ((Rhino)fixB.UserData)) && Level.PlayerController.Player.SuperChargeCooldown > 0)
                 {
                     ((RhinoController)Level.EnemyTable[fixB.UserData]).shattered = true;
+                    if (AU != null) AU.rino_break.Play();
                     return true;
                 }
                 else if (!rightSide(((Ball)fixA.UserData), ((Rhino)fixB.UserData)) && !((RhinoController)Level.EnemyTable[fixB.UserData]).shattered)
@@ -1214,6 +1225,7 @@ namespace Beck
                 if (!rightSide(((Ball)fixB.UserData), ((Rhino)fixA.UserData)) && Level.PlayerController.Player.SuperChargeCooldown > 0)
                 {
                     ((RhinoController)Level.EnemyTable[fixA.UserData]).shattered = true;
+                    if (AU != null) AU.rino_break.Play();
                     return true;
                 }
                 else if (!rightSide(((Ball)fixB.UserData), ((Rhino)fixA.UserData)) && !((RhinoController)Level.EnemyTable[fixA.UserData]).shattered)
@@ -1257,6 +1269,7 @@ namespace Beck
                 if (Level.BallController == null)
                 {
                     this.successTimer = 50;
+                    if (AU != null) AU.exit.Play();
                     this.MakePlayerTeleport(Level.PlayerController);
                     this.Level.PlayerController.Player.disabled = true;
                     this.playerInput.direction = -1;
