@@ -46,7 +46,7 @@ namespace Beck
             KeyboardState state = Keyboard.GetState();
             paused = state.IsKeyDown(Keys.P);
             isMuted = state.IsKeyDown(Keys.M);
-            paused = state.IsKeyDown(Keys.Escape);
+            paused = paused || state.IsKeyDown(Keys.Escape);
             isReset = state.IsKeyDown(Keys.R);
             // The counter is shared with S, W and the left button and is not reset on release, so
             // held frames of any of these add up toward the threshold.
