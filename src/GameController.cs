@@ -293,6 +293,7 @@ namespace Beck
                 // Enter restarts from level 1.
                 if (inputController.enter)
                 {
+                    inputController.enter = false;
                     startGame = false;
                     endState = false;
                     levelNumber = 1;
