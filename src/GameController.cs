@@ -120,7 +120,7 @@ namespace Beck
             }
             // Sorts by X+Y in descending order. For example, terrain at (5,0) with sum 5 comes
             // before terrain at (1,2) with sum 3, so it is drawn first in both terrain passes.
-            terrianBackList.Sort((t1, t2) => -(t1.Terrain.Position.X + t1.Terrain.Position.Y).CompareTo(-(t2.Terrain.Position.X + t2.Terrain.Position.Y)));
+            terrianBackList.Sort((t1, t2) => -(t1.Terrain.Position.X + t1.Terrain.Position.Y).CompareTo(t2.Terrain.Position.X + t2.Terrain.Position.Y));
             // the back terrain
             for (int i = 0; i < terrianBackList.Count; i++)
             {
@@ -293,7 +293,6 @@ namespace Beck
                 // Enter restarts from level 1.
                 if (inputController.enter)
                 {
-                    inputController.enter = false;
                     startGame = false;
                     endState = false;
                     levelNumber = 1;

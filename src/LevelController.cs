@@ -181,6 +181,7 @@ namespace Beck
             Level.BallController = new BallController();
             Level.BallController.Ball = new Ball(pos, Level.World);
             if (AU != null) AU.throw_chuck.Play();
+            Level.PlayerController.has_ball = false;
             double angle = GetAngle(pos, target);
 
             //caps the mag for the ball to be thrown.
