@@ -1079,7 +1079,8 @@ namespace Beck
             else if (fixAS == "Rocket" && fixBS == "Ball")
             {
                 // A super-charged ball destroys the rocket and passes through it. Otherwise the
-                // rocket is marked ricoed and bounces off the ball physically.
+                // ball bounces off the rocket, which is marked ricoed and, the first time, sent
+                // back the way it came.
                 if (this.Level.PlayerController.Player.SuperChargeCooldown > 0)
                 {
                     ((RocketController)Level.RocketTable[fixA.UserData]).timeToDie = true;
@@ -1087,6 +1088,8 @@ namespace Beck
                 }
                 else
                 {
+                    if (((RocketController)Level.RocketTable[fixA.UserData]) != null && !((RocketController)Level.RocketTable[fixA.UserData]).ricoed)
+                        ((RocketController)Level.RocketTable[fixA.UserData]).Rocket.Velocity *= -1;
                     if (((RocketController)Level.RocketTable[fixA.UserData]) != null)
                         ((RocketController)Level.RocketTable[fixA.UserData]).ricoed = true;
                     return true;
@@ -1100,6 +1103,8 @@ namespace Beck
                 }
                 else
                 {
+                    if (((RocketController)Level.RocketTable[fixB.UserData]) != null && !((RocketController)Level.RocketTable[fixB.UserData]).ricoed)
+                        ((RocketController)Level.RocketTable[fixB.UserData]).Rocket.Velocity *= -1;
                     if (((RocketController)Level.RocketTable[fixB.UserData]) != null)
                         ((RocketController)Level.RocketTable[fixB.UserData]).ricoed = true;
                     return true;
