@@ -34,7 +34,10 @@ namespace FarseerPhysics.Dynamics
     {
         // No body moves more than this in one substep, so nothing passes through an edge.
         private const float MaxMove = 0.03f;
-        // Bodies this close count as touching.
+        // A resting body keeps this gap (half a pixel) from what it rests on, and bodies this
+        // close count as touching.
+        private const float Skin = 0.005f;
+        // Rounding tolerance.
         private const float Slop = 0.0001f;
 
         public Vector2 Gravity;
@@ -127,8 +130,9 @@ namespace FarseerPhysics.Dynamics
 
         private static bool Touching(Vector2 aMin, Vector2 aMax, Vector2 bMin, Vector2 bMax)
         {
-            return aMin.X <= bMax.X + Slop && bMin.X <= aMax.X + Slop &&
-                   aMin.Y <= bMax.Y + Slop && bMin.Y <= aMax.Y + Slop;
+            float reach = Skin + Slop;
+            return aMin.X <= bMax.X + reach && bMin.X <= aMax.X + reach &&
+                   aMin.Y <= bMax.Y + reach && bMin.Y <= aMax.Y + reach;
         }
 
         /// <summary>
@@ -237,16 +241,16 @@ namespace FarseerPhysics.Dynamics
 
         /// <summary>
         /// Moves the dynamic body (or both, shared by mass) out along the axis of least
-        /// penetration, to the side its centre is on, then removes the velocity into the surface,
-        /// sends it back times the restitution, and slows the motion along the surface by the
-        /// friction.
+        /// penetration, to the side its centre is on, until the gap is Skin; then removes the
+        /// velocity into the surface, sends it back times the restitution, and slows the motion
+        /// along the surface by the friction.
         /// </summary>
         private void Resolve(Collision c)
         {
             Body a = c.A, b = c.B;
             Vector2 aMin = a.Min, aMax = a.Max, bMin = b.Min, bMax = b.Max;
             Vector2 pen = Penetration(aMin, aMax, bMin, bMax);
-            if (pen.X < -Slop || pen.Y < -Slop)
+            if (pen.X < -Skin - Slop || pen.Y < -Skin - Slop)
                 return;
 
             Vector2 centres = (aMin + aMax - bMin - bMax) / 2;
@@ -264,6 +268,7 @@ namespace FarseerPhysics.Dynamics
                 depth = normal.Y > 0 ? bMax.Y - aMin.Y : aMax.Y - bMin.Y;
             }
 
+            depth += Skin;
             float inverseA = InverseMass(a), inverseB = InverseMass(b);
             float shareA = inverseA / (inverseA + inverseB), shareB = inverseB / (inverseA + inverseB);
             if (depth > 0)
@@ -304,7 +309,7 @@ namespace FarseerPhysics.Dynamics
         /// <summary>
         /// Calls the callback for each fixture the segment from point1 to point2 enters, nearest
         /// first. A box the segment starts inside or on is not hit; an edge is hit where the
-        /// segment crosses or touches it.
+        /// segment crosses or touches it, but not by a segment that runs along it.
         /// </summary>
         public void RayCast(RayCastCallback callback, Vector2 point1, Vector2 point2)
         {
@@ -352,6 +357,9 @@ namespace FarseerPhysics.Dynamics
         {
             fraction = 0;
             normal = Vector2.Zero;
+            // A segment that runs along an edge does not cross it.
+            if (f.Shape.IsEdge && (f.Shape.LocalMin.X == f.Shape.LocalMax.X ? d.X == 0 : d.Y == 0))
+                return false;
             Vector2 min = f.Min - new Vector2(Slop), max = f.Max + new Vector2(Slop);
             bool inside = p.X >= min.X && p.X <= max.X && p.Y >= min.Y && p.Y <= max.Y;
             if (inside)
