@@ -1,0 +1,202 @@
+using Microsoft.Xna.Framework;
+using Beck;
+using Xunit;
+
+namespace Beck.Tests
+{
+    /// <summary>
+    /// Jobs 1, 2 and 9 to 13: the GameController as Game1 runs it, one update per frame.
+    /// </summary>
+    public class GameFlowTests : LevelFiles
+    {
+        [Fact]
+        public void EnterInTheMenuStartsLevelOneWithAFadeIn()
+        {
+            WriteLevel(1, 20, 220, "Elephant", Door(1100, 300));
+            GameController gc = new GameController();
+            Run(gc, 3);
+            Assert.True(gc.menuState);
+            Assert.Empty(gc.getLevelControllers());
+
+            // Game1 sets startGame on Enter or a click on the start button.
+            gc.startGame = true;
+            Run(gc, 1);
+            Assert.False(gc.menuState);
+            Assert.True(gc.menuTransition);
+            Assert.Equal(1, gc.LevelNumber);
+            Assert.Equal(1, gc.tutState);
+            Assert.Equal(1, gc.background_id);
+            Assert.Contains(gc.LC.Level.PlayerController, gc.getLevelControllers());
+
+            // The level holds still through the 128 updates of the fade, then while the
+            // tutorial prompt shows. (PlayerController.Update adds 8 to time_in.)
+            Player player = gc.LC.Level.PlayerController.Player;
+            Run(gc, 127);
+            Assert.True(gc.menuTransition);
+            Assert.Equal(0, player.time_in);
+            Run(gc, 1);
+            Assert.False(gc.menuTransition);
+            Run(gc, 1);
+            Assert.Equal(0, player.time_in);
+            gc.tutState = 0;
+            Run(gc, 1);
+            Assert.Equal(8, player.time_in);
+        }
+
+        [Fact]
+        public void LevelSelectFromThePauseMenuStartsTheChosenLevel()
+        {
+            WriteLevel(1, 20, 220, "Spider", Door(1100, 300));
+            WriteLevel(3, 20, 220, "Rhino", Door(1100, 300));
+            GameController gc = StartAt(1);
+            LevelController first = gc.LC;
+
+            gc.IsPaused = true;
+            gc.IP.hitDown = true;
+            Run(gc, 1);
+            gc.IP.enter = true;
+            Run(gc, 1);
+            Assert.True(gc.menuState);
+            Assert.True(gc.levelSelect);
+            Assert.Same(first, gc.LC);
+
+            // A click on tile 3, as Game1 reads it.
+            gc.LevelNumber = 3;
+            gc.levelSelect = false;
+            gc.startGame = true;
+            Run(gc, 1);
+            Assert.False(gc.menuState);
+            Assert.Equal(3, gc.LP.LevelNumber);
+            Assert.Equal(2, gc.background_id);
+            Assert.Equal(3, gc.tutState);
+            Assert.NotSame(first, gc.LC);
+        }
+
+        [Fact]
+        public void TouchingAnEnemyFailsAndTheLevelIsRebuiltThirtyUpdatesLater()
+        {
+            WriteLevel(1, 20, 220, "Spider", Door(1100, 300));
+            WriteLevel(5, 20, 220, "Spider", Door(1100, 300), Spider(120, 668, 100));
+            GameController gc = StartAt(5);
+            LevelController failed = gc.LC;
+
+            Run(gc, 1);
+            Assert.True(failed.Failed);
+            Run(gc, 1);
+            Assert.True(failed.Level.PlayerController.Player.isDead);
+            Assert.Single(failed.Level.OneShotTable);
+
+            Run(gc, 28);
+            Assert.Same(failed, gc.LC);
+            Run(gc, 1);
+            Assert.NotSame(failed, gc.LC);
+            Assert.Equal(5, gc.LevelNumber);
+            Assert.False(gc.LC.Level.PlayerController.Player.isDead);
+        }
+
+        [Fact]
+        public void DoorWithTheBallLeadsToTheNextLevelThenTheEndAndEnterRestarts()
+        {
+            WriteLevel(1, 20, 220, "Spider", Door(100, 660));
+            WriteLevel(2, 20, 220, "Elephant", Door(100, 660));
+            GameController gc = StartAt(1);
+            gc.tutState = 0;
+            LevelController first = gc.LC;
+
+            // The door is touched on the first update, and the level succeeds 50 updates later.
+            Run(gc, 1);
+            Assert.Equal(49, first.successTimer);
+            Assert.True(first.Level.PlayerController.Player.disabled);
+            Run(gc, 49);
+            Assert.False(first.Succeeded);
+            Run(gc, 1);
+            Assert.True(first.Succeeded);
+            Assert.Same(first, gc.LC);
+            Run(gc, 1);
+            Assert.Equal(2, gc.LevelNumber);
+            Assert.Equal(2, gc.tutState);
+            Assert.Equal(1, gc.background_id);
+
+            // There is no level 3: the end screen, where Enter restarts at level 1.
+            // The door again: 1 + 50 updates, then the next update tries level 3.
+            gc.tutState = 0;
+            Run(gc, 52);
+            Assert.True(gc.endState);
+            gc.IP.enter = true;
+            Run(gc, 1);
+            Assert.False(gc.endState);
+            Assert.Equal(1, gc.LevelNumber);
+            Assert.Equal(1, gc.LP.LevelNumber);
+        }
+
+        [Fact]
+        public void PauseMenuResumesGoesToLevelSelectOrExitsToTheMenu()
+        {
+            WriteLevel(1, 20, 220, "Spider", Door(1100, 300));
+            WriteLevel(5, 20, 220, "Spider", Door(1100, 300));
+            GameController gc = StartAt(5);
+            Player player = gc.LC.Level.PlayerController.Player;
+
+            // Paused, the level holds still; Enter on the first entry resumes.
+            gc.IsPaused = true;
+            Run(gc, 3);
+            Assert.Equal(0, player.time_in);
+            gc.IP.enter = true;
+            Run(gc, 1);
+            Assert.False(gc.IsPaused);
+            Assert.False(gc.menuState);
+
+            gc.IsPaused = true;
+            gc.IP.hitDown = true;
+            Run(gc, 1);
+            gc.IP.enter = true;
+            Run(gc, 1);
+            Assert.True(gc.menuState);
+            Assert.True(gc.levelSelect);
+            Assert.Equal(5, gc.LevelNumber);
+
+            // Back into level 5 through the fade-in; then down to the last entry, exit.
+            gc.levelSelect = false;
+            gc.startGame = true;
+            Run(gc, 129);
+            gc.IsPaused = true;
+            for (int i = 0; i < 2; i++)
+            {
+                gc.IP.hitDown = true;
+                Run(gc, 1);
+            }
+            Assert.Equal(2, gc.PauseState);
+            gc.IP.enter = true;
+            Run(gc, 1);
+            Assert.True(gc.menuState);
+            Assert.False(gc.levelSelect);
+            Assert.False(gc.IsPaused);
+            Assert.Equal(1, gc.LevelNumber);
+            Assert.Equal(1, gc.LP.LevelNumber);
+        }
+
+        [Theory]
+        [InlineData(11, false)]
+        [InlineData(12, true)]
+        public void TeleportWorksFromLevelTwelve(int level, bool works)
+        {
+            WriteLevel(1, 20, 220, "Spider", Door(1100, 300));
+            WriteLevel(level, 20, 420, "Spider", Door(1100, 300));
+            GameController gc = StartAt(level);
+            gc.tutState = 0;
+            Player player = gc.LC.Level.PlayerController.Player;
+            player.Charge = 3;
+
+            Throw(gc.LC, new Vector2(400, 600));
+            Run(gc, 3);
+            gc.LC.playerInput.Teleport = true;
+            Run(gc, 1);
+
+            Assert.Equal(works, gc.LC.Level.BallController == null);
+            Assert.Equal(works ? 0 : 3, player.Charge);
+            Assert.Equal(works, gc.LC.Level.EnableAbilities);
+            // The battery shows from level 12 on.
+            Assert.Equal(works, gc.LC.Level.PlayerController.guiLevel);
+        }
+    }
+}

@@ -1,0 +1,163 @@
+using Microsoft.Xna.Framework;
+using Beck;
+using Xunit;
+
+namespace Beck.Tests
+{
+    /// <summary>
+    /// Jobs 4 to 8: one running level, driven as GameController drives it.
+    /// </summary>
+    public class PlayTests : LevelFiles
+    {
+        [Fact]
+        public void PlayerLandsOnTheFloorAndWalks()
+        {
+            // A later Player element replaces the first: the player starts 64 px up.
+            WriteLevel(1, 20, 620, "Spider", Door(1100, 300), Element("Player", 100, 580, ""));
+            LevelController lc = new LevelController(new LevelParser(1));
+            Player player = lc.Level.PlayerController.Player;
+            Assert.Equal(580, player.Position.Y);
+
+            Run(lc, 40);
+            Assert.True(player.IsGrounded);
+            Assert.InRange(player.Position.Y, 643, 644);
+
+            lc.playerInput.Movement = 1;
+            Run(lc, 30);
+            Assert.Equal(4.5f, player.Body.LinearVelocity.X, 2);
+            Assert.True(player.Position.X > 250, "walked right to " + player.X);
+            Assert.Equal(1, player.LeftRight);
+
+            lc.playerInput.Movement = -1;
+            Run(lc, 30);
+            Assert.Equal(-4.5f, player.Body.LinearVelocity.X, 2);
+            Assert.Equal(0, player.LeftRight);
+            Assert.True(player.IsGrounded);
+            Assert.InRange(player.Position.Y, 643, 644);
+        }
+
+        [Fact]
+        public void BallIsThrownBouncesOffAWallAndIsCaught()
+        {
+            WriteLevel(1, 20, 420, "Spider", Door(1100, 300));
+            LevelController lc = new LevelController(new LevelParser(1));
+
+            Throw(lc, new Vector2(400, 600));
+            Run(lc, 5);
+            Ball ball = lc.Level.BallController.Ball;
+            Assert.True(ball.Velocity.X > 16, "thrown at " + ball.Velocity);
+            Assert.False(lc.Level.PlayerController.has_ball);
+            float farthest = 0;
+            int updates = 0;
+            while (lc.Level.BallController != null && updates < 60)
+            {
+                farthest = System.Math.Max(farthest, ball.X);
+                Run(lc, 1);
+                updates++;
+            }
+
+            // It turned back at the wall, whose face is at x 400.
+            Assert.InRange(farthest, 380, 400);
+            Assert.Null(lc.Level.BallController);
+            Assert.True(lc.Level.PlayerController.has_ball);
+        }
+
+        [Fact]
+        public void SpiderFiresALaserAndDiesToTheBallForOneCharge()
+        {
+            WriteLevel(1, 20, 620, "Spider", Door(1100, 300), Spider(400, 668, 5));
+            LevelController lc = new LevelController(new LevelParser(1));
+
+            // The spider counts down 5 updates, fires, and the laser is made on the next.
+            Run(lc, 6);
+            Assert.Empty(lc.Level.LaserTable);
+            Run(lc, 1);
+            Assert.Single(lc.Level.LaserTable);
+            Laser laser = null;
+            foreach (LaserController c in lc.Level.LaserTable.Values)
+                laser = c.Laser;
+            float y = laser.Y;
+            Run(lc, 1);
+            Assert.Equal(y - 7 * 100 / 60f, laser.Y, 1);
+
+            Throw(lc, new Vector2(400, 650));
+            Run(lc, 15);
+
+            Assert.Empty(lc.Level.EnemyTable);
+            Assert.Equal(1, lc.Level.PlayerController.Player.Charge);
+            // The death effect plays, and the ball bounced back off the spider.
+            Assert.Single(lc.Level.OneShotTable);
+            Assert.True(lc.Level.BallController.Ball.Velocity.X < 0);
+        }
+
+        [Fact]
+        public void ElephantInRangeFiresARocketThatTheBallSendsBackToKillIt()
+        {
+            // One elephant 300 px from the player, one 570 px away.
+            WriteLevel(1, 20, 620, "Elephant", Door(1100, 300), Elephant(400, 644), Elephant(560, 300));
+            LevelController lc = new LevelController(new LevelParser(1));
+
+            // It fires on its first update, and the rocket is made on the next.
+            Run(lc, 2);
+            Assert.Single(lc.Level.RocketTable);
+            Rocket rocket = null;
+            foreach (RocketController c in lc.Level.RocketTable.Values)
+                rocket = c.Rocket;
+            // It starts 45 px from the elephant and flies at the player at 5 m/s.
+            Assert.Equal(355, rocket.Position.X, 0);
+            Assert.Equal(-5, rocket.Velocity.X, 1);
+            Assert.Equal(0, rocket.Velocity.Y, 1);
+
+            Throw(lc, new Vector2(400, 640));
+            Run(lc, 8);
+            Assert.Equal(5, rocket.Velocity.X, 1);
+            Assert.True(lc.Level.BallController.Ball.Velocity.X < 0, "the ball bounced back");
+
+            Run(lc, 20);
+            Assert.Single(lc.Level.EnemyTable);
+            Assert.Empty(lc.Level.RocketTable);
+            Assert.Equal(1, lc.Level.PlayerController.Player.Charge);
+            Assert.False(lc.Failed);
+        }
+
+        [Fact]
+        public void RhinoChargesIsShieldedInFrontAndDiesFromBehind()
+        {
+            // Facing left, at the player: it charges and the ball bounces off its shield.
+            WriteLevel(1, 20, 620, "Rhino", Door(1100, 300), Rhino(500, 660, 1));
+            LevelController lc = new LevelController(new LevelParser(1));
+            Player player = lc.Level.PlayerController.Player;
+            RhinoController rhino = null;
+            foreach (RhinoController c in lc.Level.EnemyTable.Values)
+                rhino = c;
+
+            Run(lc, 2);
+            Assert.Equal(-3, rhino.Rhino.Velocity.X, 2);
+
+            Throw(lc, new Vector2(480, 640));
+            Run(lc, 14);
+            Assert.True(lc.Level.BallController.Ball.Velocity.X < 0, "bounced back");
+            Assert.Single(lc.Level.EnemyTable);
+            Assert.False(rhino.shattered);
+            Assert.Equal(0, player.Charge);
+
+            // A super-charged ball breaks the shield and bounces. Space can't be pressed here, so
+            // the cooldown that process sets on a super charge is set after the throw.
+            lc.CatchBallRC();
+            Throw(lc, new Vector2(rhino.Rhino.X, 640));
+            player.SuperChargeCooldown = 25;
+            Run(lc, 12);
+            Assert.True(rhino.shattered);
+            Assert.Single(lc.Level.EnemyTable);
+            Assert.True(lc.Level.BallController.Ball.Velocity.X < 0, "bounced back");
+
+            // Facing right, away from the player: the ball kills it from behind.
+            WriteLevel(2, 20, 620, "Rhino", Door(1100, 300), Rhino(500, 660, 0));
+            lc = new LevelController(new LevelParser(2));
+            Throw(lc, new Vector2(480, 640));
+            Run(lc, 20);
+            Assert.Empty(lc.Level.EnemyTable);
+            Assert.Equal(1, lc.Level.PlayerController.Player.Charge);
+        }
+    }
+}
