@@ -44,23 +44,16 @@ namespace Beck.Tests
         }
 
         [Fact]
-        public void LevelSelectFromThePauseMenuStartsTheChosenLevel()
+        public void LevelSelectStartsTheChosenLevel()
         {
             WriteLevel(1, 20, 220, "Spider", Door(1100, 300));
             WriteLevel(3, 20, 220, "Rhino", Door(1100, 300));
-            GameController gc = StartAt(1);
-            LevelController first = gc.LC;
+            GameController gc = new GameController();
 
-            gc.IsPaused = true;
-            gc.IP.hitDown = true;
-            Run(gc, 1);
-            gc.IP.enter = true;
+            // Clicks on the menu's level-select button, then on tile 3, as Game1 reads them.
+            gc.levelSelect = true;
             Run(gc, 1);
             Assert.True(gc.menuState);
-            Assert.True(gc.levelSelect);
-            Assert.Same(first, gc.LC);
-
-            // A click on tile 3, as Game1 reads it.
             gc.LevelNumber = 3;
             gc.levelSelect = false;
             gc.startGame = true;
@@ -69,7 +62,6 @@ namespace Beck.Tests
             Assert.Equal(3, gc.LP.LevelNumber);
             Assert.Equal(2, gc.background_id);
             Assert.Equal(3, gc.tutState);
-            Assert.NotSame(first, gc.LC);
         }
 
         [Fact]

@@ -85,7 +85,12 @@ namespace Beck.Tests
 
         protected static string Rhino(float x, float y, int direction)
         {
-            return Element("Rhino", x - (direction == 0 ? 40 : 20), y - 20, "Direction=\"" + direction + "\" LeftBound=\"0\" RightBound=\"0\"");
+            return Rhino(x, y, direction, 0, 0);
+        }
+
+        protected static string Rhino(float x, float y, int direction, int leftBound, int rightBound)
+        {
+            return Element("Rhino", x - (direction == 0 ? 40 : 20), y - 20, "Direction=\"" + direction + "\" LeftBound=\"" + leftBound + "\" RightBound=\"" + rightBound + "\"");
         }
 
         /// <summary>

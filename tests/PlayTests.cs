@@ -121,6 +121,41 @@ namespace Beck.Tests
         }
 
         [Fact]
+        public void RhinoTurnsAtItsBoundsAtALedgeAndAtAWall()
+        {
+            // The player waits on a tile up on the left, out of the rhinos' sight. One rhino walks
+            // right on a platform whose right end is at 440, one toward the right wall's face at
+            // 600, and one on the floor with ten steps to the right.
+            WriteLevel(1, 20, 620, "Rhino", Door(1100, 300),
+                Element("Wall", 60, 300, ""), Element("Player", 60, 240, ""),
+                Element("Wall", 300, 500, ""), Element("Wall", 340, 500, ""), Element("Wall", 380, 500, ""), Element("Wall", 420, 500, ""),
+                Rhino(360, 460, 0, 0, 1000), Rhino(540, 660, 0, 0, 1000), Rhino(200, 660, 0, 0, 10));
+            LevelController lc = new LevelController(new LevelParser(1));
+            RhinoController[] rhinos = new RhinoController[3];
+            foreach (RhinoController c in lc.Level.EnemyTable.Values)
+                rhinos[c.Rhino.X > 500 ? 1 : c.Rhino.Y < 600 ? 0 : 2] = c;
+            float[] farthest = new float[3];
+            bool[] turned = new bool[3];
+
+            for (int i = 0; i < 80; i++)
+            {
+                Run(lc, 1);
+                for (int k = 0; k < 3; k++)
+                {
+                    farthest[k] = System.Math.Max(farthest[k], rhinos[k].Rhino.X);
+                    turned[k] |= rhinos[k].Rhino.direction != 0;
+                }
+            }
+
+            Assert.True(turned[0] && turned[1] && turned[2]);
+            Assert.InRange(farthest[0], 400, 422);
+            Assert.Equal(460, rhinos[0].Rhino.Y, 0);
+            Assert.InRange(farthest[1], 560, 580);
+            Assert.InRange(farthest[2], 210, 218);
+            Assert.False(lc.Failed);
+        }
+
+        [Fact]
         public void RhinoChargesIsShieldedInFrontAndDiesFromBehind()
         {
             // Facing left, at the player: it charges and the ball bounces off its shield.
