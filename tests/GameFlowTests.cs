@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Beck;
 using Xunit;
@@ -41,6 +42,37 @@ namespace Beck.Tests
             gc.tutState = 0;
             Run(gc, 1);
             Assert.Equal(8, player.time_in);
+        }
+
+        [Fact]
+        public void LevelIsDrawnBackTerrainFirstThenObjectsThenFrontTerrain()
+        {
+            WriteLevel(1, 20, 620, "Spider", Door(1100, 300), Spider(300, 668, 100));
+            GameController gc = StartAt(1);
+            int tiles = gc.LC.Level.TerrainTable.Count;
+
+            // Each tile twice (back and front layer), by descending X+Y; the door, the spider and
+            // the player between them; then the player again (its battery) and the crosshair.
+            List<ObjectController> order = gc.getLevelControllers();
+            Assert.Equal(26, tiles);
+            Assert.Equal(2 * tiles + 5, order.Count);
+            for (int i = 0; i < tiles; i++)
+            {
+                Assert.Same(order[i], order[tiles + 3 + i]);
+                if (i > 0)
+                    Assert.True(Sum(order[i - 1]) >= Sum(order[i]));
+            }
+            Assert.Same(gc.LC.Level.DoorController, order[tiles]);
+            Assert.IsType<SpiderController>(order[tiles + 1]);
+            Assert.Same(gc.LC.Level.PlayerController, order[tiles + 2]);
+            Assert.Same(gc.LC.Level.PlayerController, order[2 * tiles + 3]);
+            Assert.Same(gc.LC.Level.CursorController, order[2 * tiles + 4]);
+        }
+
+        private static float Sum(ObjectController terrain)
+        {
+            Vector2 position = ((TerrainController)terrain).Terrain.Position;
+            return position.X + position.Y;
         }
 
         [Fact]
