@@ -37,6 +37,28 @@ namespace Beck.Tests
         }
 
         [Fact]
+        public void PlayerFallingAgainstAWallCanWallJumpButIsNotGrounded()
+        {
+            // The left wall's face is at x 40, from y 480 down to the floor at 680.
+            WriteLevel(1, 20, 620, "Spider", Door(1100, 300), Element("Player", 57, 480, ""));
+            LevelController lc = new LevelController(new LevelParser(1));
+            Player player = lc.Level.PlayerController.Player;
+            lc.playerInput.Movement = -1;
+
+            bool couldWallJump = false;
+            while (player.Y < 640)
+            {
+                Run(lc, 1);
+                Assert.False(player.IsGrounded && player.Y < 640, "grounded in the air at " + player.Y);
+                couldWallJump |= player.canWallJumpRight;
+            }
+            Assert.True(couldWallJump);
+            Run(lc, 5);
+            Assert.True(player.IsGrounded);
+            Assert.False(player.canWallJumpRight);
+        }
+
+        [Fact]
         public void BallIsThrownBouncesOffAWallAndIsCaught()
         {
             WriteLevel(1, 20, 420, "Spider", Door(1100, 300));

@@ -309,7 +309,7 @@ namespace FarseerPhysics.Dynamics
         /// <summary>
         /// Calls the callback for each fixture the segment from point1 to point2 enters, nearest
         /// first. A box the segment starts inside or on is not hit; an edge is hit where the
-        /// segment crosses or touches it, but not by a segment that runs along it.
+        /// segment crosses or touches it.
         /// </summary>
         public void RayCast(RayCastCallback callback, Vector2 point1, Vector2 point2)
         {
@@ -357,9 +357,6 @@ namespace FarseerPhysics.Dynamics
         {
             fraction = 0;
             normal = Vector2.Zero;
-            // A segment that runs along an edge does not cross it.
-            if (f.Shape.IsEdge && (f.Shape.LocalMin.X == f.Shape.LocalMax.X ? d.X == 0 : d.Y == 0))
-                return false;
             Vector2 min = f.Min - new Vector2(Slop), max = f.Max + new Vector2(Slop);
             bool inside = p.X >= min.X && p.X <= max.X && p.Y >= min.Y && p.Y <= max.Y;
             if (inside)
