@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Beck;
 using Xunit;
@@ -87,7 +88,8 @@ namespace Beck.Tests
         [Fact]
         public void SpiderFiresALaserAndDiesToTheBallForOneCharge()
         {
-            WriteLevel(1, 20, 620, "Spider", Door(1100, 300), Spider(400, 668, 5));
+            // A tile above the spider, its underside at 520.
+            WriteLevel(1, 20, 620, "Spider", Door(1100, 300), Spider(400, 668, 5), Element("Wall", 400, 500, ""));
             LevelController lc = new LevelController(new LevelParser(1));
 
             // The spider counts down 5 updates, fires, and the laser is made on the next.
@@ -101,6 +103,10 @@ namespace Beck.Tests
             float y = laser.Y;
             Run(lc, 1);
             Assert.Equal(y - 7 * 100 / 60f, laser.Y, 1);
+            // It splashes on the tile and is removed.
+            Run(lc, 12);
+            Assert.False(lc.Level.LaserTable.ContainsKey(laser));
+            Assert.Contains(OneShots(lc), o => o.Type == 8);
 
             Throw(lc, new Vector2(400, 650));
             Run(lc, 15);
@@ -108,8 +114,16 @@ namespace Beck.Tests
             Assert.Empty(lc.Level.EnemyTable);
             Assert.Equal(1, lc.Level.PlayerController.Player.Charge);
             // The death effect plays, and the ball bounced back off the spider.
-            Assert.Single(lc.Level.OneShotTable);
+            Assert.Contains(OneShots(lc), o => o.Type == 2);
             Assert.True(lc.Level.BallController.Ball.Velocity.X < 0);
+        }
+
+        private static List<OneShotObject> OneShots(LevelController lc)
+        {
+            List<OneShotObject> list = new List<OneShotObject>();
+            foreach (OneShotController c in lc.Level.OneShotTable.Values)
+                list.Add(c.OneShot);
+            return list;
         }
 
         [Fact]
