@@ -222,6 +222,14 @@ namespace Beck.Tests
             Assert.Single(lc.Level.EnemyTable);
             Assert.True(lc.Level.BallController.Ball.Velocity.X < 0, "bounced back");
 
+            // Once the shield is broken, an ordinary ball kills it from the front.
+            lc.CatchBallRC();
+            player.SuperChargeCooldown = 0;
+            Throw(lc, new Vector2(rhino.Rhino.X, 640));
+            Run(lc, 10);
+            Assert.Empty(lc.Level.EnemyTable);
+            Assert.Equal(1, player.Charge);
+
             // Facing right, away from the player: the ball kills it from behind.
             WriteLevel(2, 20, 620, "Rhino", Door(1100, 300), Rhino(500, 660, 0));
             lc = new LevelController(new LevelParser(2));
