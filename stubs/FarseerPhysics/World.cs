@@ -151,6 +151,8 @@ namespace FarseerPhysics.Dynamics
                 Body a = all[i];
                 if (a.BodyType == BodyType.Static)
                     continue;
+                // Bodies only move in Step and Resolve, so a's bounds hold for this whole pass.
+                Vector2 aMin = a.Min, aMax = a.Max;
                 for (int j = 0; j < all.Length; j++)
                 {
                     Body b = all[j];
@@ -158,7 +160,7 @@ namespace FarseerPhysics.Dynamics
                         continue;
                     if (a.Disposed)
                         break;
-                    if (b.Disposed || !Touching(a.Min, a.Max, b.Min, b.Max))
+                    if (b.Disposed || !Touching(aMin, aMax, b.Min, b.Max))
                         continue;
 
                     Collision collision = null;
