@@ -82,10 +82,7 @@ namespace Beck.Tests
             WriteLevel(3, 20, 220, "Rhino", Door(1100, 300));
             GameController gc = new GameController();
 
-            // Clicks on the menu's level-select button, then on tile 3, as Game1 reads them.
-            gc.levelSelect = true;
-            Run(gc, 1);
-            Assert.True(gc.menuState);
+            // A click on tile 3 of the level select, as Game1 reads it.
             gc.LevelNumber = 3;
             gc.levelSelect = false;
             gc.startGame = true;

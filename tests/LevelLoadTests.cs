@@ -48,16 +48,31 @@ namespace Beck.Tests
             Assert.Throws<FileNotFoundException>(() => new LevelParser(5));
         }
 
-        [Theory]
-        [InlineData("Spider", 0)]
-        [InlineData("Elephant", 1)]
-        [InlineData("Rhino", 2)]
-        [InlineData("7", 7)]
-        public void BackgroundIsReadByNameOrNumber(string animal, int background)
+        // The names are checked above and through GameController.background_id.
+        [Fact]
+        public void BackgroundIsReadByNumber()
         {
-            WriteLevel(1, 20, 60, animal);
+            WriteLevel(1, 20, 60, "7");
 
-            Assert.Equal(background, new LevelParser(1).BackgroundInfo);
+            Assert.Equal(7, new LevelParser(1).BackgroundInfo);
+        }
+
+        [Fact]
+        public void EachShippedLevelIsBuiltWithAPlayerAndADoor()
+        {
+            // The game's own levels, copied beside the tests from src/Content/levels.
+            Directory.SetCurrentDirectory(AppContext.BaseDirectory);
+            for (int n = 1; n <= 21; n++)
+            {
+                GameController gc = new GameController();
+                gc.LevelNumber = n;
+                gc.startGame = true;
+                Run(gc, 1);
+
+                Assert.Equal(n, gc.LP.LevelNumber);
+                Assert.NotEqual(Vector2.Zero, gc.LC.Level.PlayerController.Player.Position);
+                Assert.NotEqual(Vector2.Zero, gc.LC.Level.DoorController.Door.Position);
+            }
         }
     }
 }
