@@ -46,9 +46,7 @@ namespace Beck
 
             PolygonShape p = new PolygonShape(torsoShape, 1f);
 
-            // As with the ball, the first fixture has null user data and the second carries the
-            // Door for contact lookups.
-            Fixture wallC = this.Body.CreateFixture(p, null);
+            // The fixture carries the Door for contact lookups.
             Fixture fixture = this.Body.CreateFixture(p, this);
             fixture.Friction = 0.01f;
             fixture.Restitution = 0.69f;

@@ -159,12 +159,11 @@ namespace Beck
             if (type == 0 || type == 2)
                 verts = PolygonTools.CreateRectangle(FarseerPhysics.ConvertUnits.ToSimUnits(20), FarseerPhysics.ConvertUnits.ToSimUnits(16));
 
-            // Density .5; the fixtures below carry the same shape.
+            // Density .5.
             PolygonShape shape = new PolygonShape(verts, .5f);
-            // Two fixtures are created from one shape: the first has null user data, and the
-            // second has this elephant as its user data and the friction and restitution settings.
-            Fixture f = Body.CreateFixture(shape,null);
-            f = Body.CreateFixture(shape,this);
+            // The fixture has this elephant as its user data and the friction and restitution
+            // settings.
+            Fixture f = Body.CreateFixture(shape,this);
             f.Friction = 100.0f;
             f.Restitution = 0.0f;
 

@@ -38,7 +38,6 @@ namespace Beck
             // The half extents give a box 4 wide and 14 tall in display units.
             Vertices polygon = PolygonTools.CreateRectangle(FarseerPhysics.ConvertUnits.ToSimUnits(2), FarseerPhysics.ConvertUnits.ToSimUnits(7));
             PolygonShape shape = new PolygonShape(polygon, 1);
-            Fixture = Body.CreateFixture(shape);
             Fixture = Body.CreateFixture(shape, this);
 
             Fixture.Friction = 0.01f;

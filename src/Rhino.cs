@@ -44,21 +44,19 @@ namespace Beck
 
             Body = new Body(world, FarseerPhysics.ConvertUnits.ToSimUnits(Position), 0, this);
             Body.BodyType = BodyType.Dynamic;
-            // As with the spider, the huge mass keeps collisions from shoving the rhino. Its
-            // controller sets its speed each update.
-            Body.Mass = 10000;
-            Body.Inertia = 1;
 
             // A box the size of a terrain tile; Dimension holds its half extents, which the rays
             // start from.
             Dimension = new Vector2(20, 20);
             Vertices polygon = PolygonTools.CreateRectangle(FarseerPhysics.ConvertUnits.ToSimUnits(20), FarseerPhysics.ConvertUnits.ToSimUnits(20));
             PolygonShape shape = new PolygonShape(polygon, 0.5f);
-            Fixture = Body.CreateFixture(shape);
-
             Fixture = Body.CreateFixture(shape, this);
             Fixture.Friction = 100;
             Fixture.Restitution = 0;
+            // As with the spider, the huge mass keeps collisions from shoving the rhino. It is set
+            // after the fixture. Its controller sets its speed each update.
+            Body.Mass = 10000;
+            Body.Inertia = 1;
 
             // bounds.X and bounds.Y are the steps left to walk to the left and to the right.
             rhinoBounds = bounds;

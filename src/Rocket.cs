@@ -53,7 +53,6 @@ namespace Beck
             // units.
             Vertices polygon = PolygonTools.CreateRectangle(FarseerPhysics.ConvertUnits.ToSimUnits(4), FarseerPhysics.ConvertUnits.ToSimUnits(6));
             PolygonShape shape = new PolygonShape(polygon, 1);
-            Fixture = Body.CreateFixture(shape);
             Fixture = Body.CreateFixture(shape, this);
         }
 

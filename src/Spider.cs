@@ -43,19 +43,17 @@ namespace Beck
 
             Body = new Body(world, FarseerPhysics.ConvertUnits.ToSimUnits(Position), 0, this);
             Body.BodyType = BodyType.Dynamic;
-            // The huge mass keeps collisions from shoving the spider. Its controller sets its
-            // speed each update.
-            Body.Mass = 10000;
-            Body.Inertia = 1;
 
             Dimension = new Vector2(8, 8);
             Vertices polygon = PolygonTools.CreateRectangle(FarseerPhysics.ConvertUnits.ToSimUnits(12), FarseerPhysics.ConvertUnits.ToSimUnits(12));
             PolygonShape shape = new PolygonShape(polygon, 0.5f);
-            Fixture = Body.CreateFixture(shape);
-
             Fixture = Body.CreateFixture(shape, this);
             Fixture.Friction = 100;
             Fixture.Restitution = 0;
+            // The huge mass keeps collisions from shoving the spider. It is set after the fixture,
+            // whose density would set the mass again. Its controller sets its speed each update.
+            Body.Mass = 10000;
+            Body.Inertia = 1;
 
             // bounds.X and bounds.Y are step counts for the two patrol legs. Each step moves one
             // count from the current leg to the other, so their sum stays constant.

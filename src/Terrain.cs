@@ -77,7 +77,6 @@ namespace Beck
             e0.HasVertex3 = hasGhosts;
             e0.Vertex0 = new Vector2(e0.Vertex1.X - ghost, e0.Vertex1.Y - ghost);
             e0.Vertex3 = new Vector2(e0.Vertex2.X + ghost, e0.Vertex1.Y + ghost);
-            frontFoot = Body.CreateFixture(e0, null);
             frontFoot = Body.CreateFixture(e0, this);
             frontFoot.Friction = 0.1f;
             frontFoot.Restitution = 0;

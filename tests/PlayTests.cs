@@ -109,13 +109,16 @@ namespace Beck.Tests
             Assert.Contains(OneShots(lc), o => o.Type == 8);
 
             Throw(lc, new Vector2(400, 650));
-            Run(lc, 15);
+            Run(lc, 1);
+            float thrown = lc.Level.BallController.Ball.Velocity.X;
+            Run(lc, 14);
 
             Assert.Empty(lc.Level.EnemyTable);
             Assert.Equal(1, lc.Level.PlayerController.Player.Charge);
-            // The death effect plays, and the ball bounced back off the spider.
+            // The death effect plays, and the ball bounced back off the spider as off a wall: the
+            // spider's huge mass keeps the hit from shoving it.
             Assert.Contains(OneShots(lc), o => o.Type == 2);
-            Assert.True(lc.Level.BallController.Ball.Velocity.X < 0);
+            Assert.Equal(-0.69f * thrown, lc.Level.BallController.Ball.Velocity.X, 1);
         }
 
         private static List<OneShotObject> OneShots(LevelController lc)
