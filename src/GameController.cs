@@ -204,12 +204,12 @@ namespace Beck
             if (levelNumber == 12) tutState = 7;
             // The flag makes this prompt appear at most once per GameController, even across
             // restarts and returns to the menu.
-            if (levelNumber == 9 && tut_11)
+            if (levelNumber == 11 && tut_11)
             {
                 tutState = 11;
                 tut_11 = false;
             }
-            if (levelNumber == 16 && tut_21)
+            if (levelNumber == 21 && tut_21)
             {
                 tutState = 21;
                 tut_21 = false;
@@ -290,7 +290,7 @@ namespace Beck
             }
             else if (endState)
             {
-                // Enter restarts from level 1.
+                // Enter restarts from level 1, with its tutorial prompt and no battery.
                 if (inputController.enter)
                 {
                     startGame = false;
@@ -299,6 +299,9 @@ namespace Beck
                     levelParser = new LevelParser(levelNumber);
                     levelController = new LevelController(levelParser);
                     background_id = levelParser.BackgroundInfo;
+                    levelController.level.PlayerController.guiLevel = false;
+                    tutState = 1;
+                    tutTimer = 30;
                 }
             }
             else if (isPaused)

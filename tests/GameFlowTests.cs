@@ -151,6 +151,20 @@ namespace Beck.Tests
         }
 
         [Fact]
+        public void CompletingLevelTenShowsTheLevelElevenPrompt()
+        {
+            WriteLevel(1, 20, 220, "Spider", Door(1100, 300));
+            WriteLevel(10, 20, 220, "Spider", Door(1100, 300));
+            WriteLevel(11, 20, 220, "Spider", Door(1100, 300));
+            GameController gc = StartAt(10);
+
+            gc.LC.Succeeded = true;
+            Run(gc, 1);
+            Assert.Equal(11, gc.LevelNumber);
+            Assert.Equal(11, gc.tutState);
+        }
+
+        [Fact]
         public void PauseMenuResumesGoesToLevelSelectOrExitsToTheMenu()
         {
             WriteLevel(1, 20, 220, "Spider", Door(1100, 300));
