@@ -75,7 +75,7 @@ namespace Beck
                 // the player toward the elephant, as set in check_range.
                 ele.rotation = (float)Math.Atan2(rocketDirection.X, -rocketDirection.Y);
 
-                if (ele.recharge <= 0) {
+                if (ele.recharge <= 0 && ele.State == 1) {
                     // isFiring = 3 is the trunk frame at which determineFrameY ends the firing
                     // animation.
                     ele.recharge = 80;

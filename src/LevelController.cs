@@ -1083,7 +1083,8 @@ namespace Beck
                 // back the way it came.
                 if (this.Level.PlayerController.Player.SuperChargeCooldown > 0)
                 {
-                    ((RocketController)Level.RocketTable[fixA.UserData]).timeToDie = true;
+                    if (((RocketController)Level.RocketTable[fixA.UserData]) != null)
+                        ((RocketController)Level.RocketTable[fixA.UserData]).timeToDie = true;
                     return false;
                 }
                 else
@@ -1098,7 +1099,8 @@ namespace Beck
             {
                 if (this.Level.PlayerController.Player.SuperChargeCooldown > 0)
                 {
-                    ((RocketController)Level.RocketTable[fixB.UserData]).timeToDie = true;
+                    if (((RocketController)Level.RocketTable[fixB.UserData]) != null)
+                        ((RocketController)Level.RocketTable[fixB.UserData]).timeToDie = true;
                     return false;
                 }
                 else

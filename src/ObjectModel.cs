@@ -159,7 +159,7 @@ namespace Beck
 		 */
 		public float VX
 		{
-			get { return velocity.X; } 
+			get { return Velocity.X; } 
 			set { 
                 Velocity = new Vector2(value, velocity.Y); 
             }
@@ -172,7 +172,7 @@ namespace Beck
 		 */
 		public float VY
 		{
-			get { return velocity.Y; } 
+			get { return Velocity.Y; } 
 			set { 
                 Velocity = new Vector2(velocity.X, value); 
             }

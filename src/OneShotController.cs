@@ -50,10 +50,10 @@ namespace Beck
         /// </summary>
         public override void Update()
         {
-            // Alive turns false only once the counter exceeds NumAnimFrames. Starting at 0 with
-            // speed 0.25 and 4 frames, it reaches 4.25 on the 17th update.
+            // Alive turns false once the counter reaches NumAnimFrames, so no frame past the last
+            // is drawn. Starting at 0 with speed 0.25 and 4 frames, it reaches 4 on the 16th update.
             OneShot.AnimFrameX += OneShot.AnimationSpeed;
-            if(OneShot.AnimFrameX > OneShot.NumAnimFrames){
+            if(OneShot.AnimFrameX >= OneShot.NumAnimFrames){
                 OneShot.AnimFrameX -= OneShot.NumAnimFrames;
                 OneShot.Alive = false;
             }
