@@ -92,7 +92,7 @@ namespace Beck
 
             // Both fixtures share one shape. This one carries null user data and the next carries
             // the Ball, so contact code reading user data finds the ball only through the second.
-            Fixture wallC = this.Body.CreateFixture(p, null);
+            this.Body.CreateFixture(p, null);
             Fixture fixture = this.Body.CreateFixture(p, this);
             fixture.Friction = 0.01f;
             // Farseer uses the larger restitution of a pair, so against zero-restitution terrain a

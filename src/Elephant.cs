@@ -172,7 +172,7 @@ namespace Beck
             radius = 400f;
             // Each type step turns the elephant a further quarter turn clockwise, so type 2 gives
             // -π.
-            rotation = -MathHelper.PiOver2 * (float) ele_type;
+            rotation = -MathHelper.PiOver2 * ele_type;
             fire_now = false;
         }
     }

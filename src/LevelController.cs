@@ -619,7 +619,7 @@ namespace Beck
                     {
                         if (f.Body.UserData != null)
                         {
-                            String tag = (String)((ObjectModel)f.Body.UserData).Tag;
+                            String tag = ((ObjectModel)f.Body.UserData).Tag;
                             if (tag == "Floor")
                             {
                                 rhino.leftGrounded = true;
@@ -634,7 +634,7 @@ namespace Beck
                     {
                         if (f.Body.UserData != null)
                         {
-                            String tag = (String)((ObjectModel)f.Body.UserData).Tag;
+                            String tag = ((ObjectModel)f.Body.UserData).Tag;
                             if (tag == "Floor")
                             {
                                 rhino.rightGrounded = true;
@@ -649,7 +649,7 @@ namespace Beck
                     {
                         if (f.Body.UserData != null)
                         {
-                            String tag = (String)((ObjectModel)f.Body.UserData).Tag;
+                            String tag = ((ObjectModel)f.Body.UserData).Tag;
                             if (tag == "Floor")
                             {
                                 rhino.leftObstructed = true;
@@ -664,7 +664,7 @@ namespace Beck
                     {
                         if (f.Body.UserData != null)
                         {
-                            String tag = (String)((ObjectModel)f.Body.UserData).Tag;
+                            String tag = ((ObjectModel)f.Body.UserData).Tag;
                             if (tag == "Floor")
                             {
                                 rhino.rightObstructed = true;
@@ -679,7 +679,7 @@ namespace Beck
                     {
                         if (f.Body.UserData != null)
                         {
-                            String tag = (String)((ObjectModel)f.Body.UserData).Tag;
+                            String tag = ((ObjectModel)f.Body.UserData).Tag;
                             if (tag == "Player")
                             {
                                 rhino.canCharge = true;
@@ -781,7 +781,7 @@ namespace Beck
                         // Dynamics are reset first so the jump speed replaces any fall speed
                         // instead of adding to it.
                         this.Level.PlayerController.Player.Body.ResetDynamics();
-                        this.Level.PlayerController.Player.VY = (float)-4.3;
+                        this.Level.PlayerController.Player.VY = -4.3f;
                         // jumpTimer of 20 blocks further jumps until it returns to 0. It also
                         // stops the wall-jump checks below from firing in the same frame as a
                         // ground jump.
@@ -916,24 +916,21 @@ namespace Beck
             // spawns the death effect.
             while (deadEles.Count > 0 )
             {
-                ElephantController[] array = deadEles.ToArray();
-                ElephantController deadEle = array[0];
+                ElephantController deadEle = deadEles[0];
                 deadEles.Remove(deadEle);
                 RemoveElephant(deadEle);
             }
 
             while (deadSpiders.Count > 0)
             {
-                SpiderController[] array = deadSpiders.ToArray();
-                SpiderController deadSpider = array[0];
+                SpiderController deadSpider = deadSpiders[0];
                 deadSpiders.Remove(deadSpider);
                 RemoveSpider(deadSpider);
             }
 
             while (deadRhinos.Count > 0)
             {
-                RhinoController[] array = deadRhinos.ToArray();
-                RhinoController deadRhino = array[0];
+                RhinoController deadRhino = deadRhinos[0];
                 deadRhinos.Remove(deadRhino);
                 RemoveRhino(deadRhino);
             }
@@ -955,8 +952,7 @@ namespace Beck
 
             while (deadRockets.Count > 0)
             {
-                RocketController[] array = deadRockets.ToArray();
-                RocketController deadRocket = array[0];
+                RocketController deadRocket = deadRockets[0];
                 deadRockets.Remove(deadRocket);
                 RemoveRocket(deadRocket);
             }
@@ -1027,14 +1023,14 @@ namespace Beck
             else if (fixAS == "Elephant" && fixBS == "Rocket" ||
                 fixBS == "Elephant" && fixAS == "Rocket")
             {
-                if (fixAS == "Rocket" && ((RocketController)Level.RocketTable[fixA.UserData]) != null && ((RocketController)Level.RocketTable[fixA.UserData]).ricoed == true)
+                if (fixAS == "Rocket" && Level.RocketTable[fixA.UserData] != null && ((RocketController)Level.RocketTable[fixA.UserData]).ricoed == true)
                 {
                     MakeMissileExplosion((RocketController)Level.RocketTable[fixA.UserData]);
                     RemoveRocket((RocketController)Level.RocketTable[fixA.UserData]);
                     ((ElephantController)Level.EnemyTable[fixB.UserData]).timeToDie = true;
                     Level.PlayerController.Player.Charge += 1;
                 }
-                if (fixBS == "Rocket" && ((RocketController)Level.RocketTable[fixB.UserData]) != null && ((RocketController)Level.RocketTable[fixB.UserData]).ricoed == true)
+                if (fixBS == "Rocket" && Level.RocketTable[fixB.UserData] != null && ((RocketController)Level.RocketTable[fixB.UserData]).ricoed == true)
                 {
                     MakeMissileExplosion((RocketController)Level.RocketTable[fixB.UserData]);
                     RemoveRocket((RocketController)Level.RocketTable[fixB.UserData]);
@@ -1056,7 +1052,7 @@ namespace Beck
                     // Only a ricoed rocket kills a spider. Charge is awarded only the first time,
                     // while timeToDie is still false. The explosion and rocket removal happen for
                     // any rocket in this branch.
-                    if (((RocketController)Level.RocketTable[fixA.UserData]) != null && ((RocketController)Level.RocketTable[fixA.UserData]).ricoed == true && fixBS == "Spider")
+                    if (Level.RocketTable[fixA.UserData] != null && ((RocketController)Level.RocketTable[fixA.UserData]).ricoed == true && fixBS == "Spider")
                     {
                         if (!((SpiderController)Level.EnemyTable[fixB.UserData]).timeToDie)
                             Level.PlayerController.Player.Charge += 1;
@@ -1067,7 +1063,7 @@ namespace Beck
                 if (fixBS == "Rocket")
                 {
                     MakeMissileExplosion((RocketController)Level.RocketTable[fixB.UserData]);
-                    if (((RocketController)Level.RocketTable[fixB.UserData]) != null && ((RocketController)Level.RocketTable[fixB.UserData]).ricoed == true && fixAS == "Spider")
+                    if (Level.RocketTable[fixB.UserData] != null && ((RocketController)Level.RocketTable[fixB.UserData]).ricoed == true && fixAS == "Spider")
                     {
                         if (!((SpiderController)Level.EnemyTable[fixA.UserData]).timeToDie)
                             Level.PlayerController.Player.Charge += 1;
@@ -1083,15 +1079,15 @@ namespace Beck
                 // back the way it came.
                 if (this.Level.PlayerController.Player.SuperChargeCooldown > 0)
                 {
-                    if (((RocketController)Level.RocketTable[fixA.UserData]) != null)
+                    if (Level.RocketTable[fixA.UserData] != null)
                         ((RocketController)Level.RocketTable[fixA.UserData]).timeToDie = true;
                     return false;
                 }
                 else
                 {
-                    if (((RocketController)Level.RocketTable[fixA.UserData]) != null && !((RocketController)Level.RocketTable[fixA.UserData]).ricoed)
+                    if (Level.RocketTable[fixA.UserData] != null && !((RocketController)Level.RocketTable[fixA.UserData]).ricoed)
                         ((RocketController)Level.RocketTable[fixA.UserData]).Rocket.Velocity *= -1;
-                    if (((RocketController)Level.RocketTable[fixA.UserData]) != null)
+                    if (Level.RocketTable[fixA.UserData] != null)
                         ((RocketController)Level.RocketTable[fixA.UserData]).ricoed = true;
                     return true;
                 }
@@ -1099,15 +1095,15 @@ namespace Beck
             {
                 if (this.Level.PlayerController.Player.SuperChargeCooldown > 0)
                 {
-                    if (((RocketController)Level.RocketTable[fixB.UserData]) != null)
+                    if (Level.RocketTable[fixB.UserData] != null)
                         ((RocketController)Level.RocketTable[fixB.UserData]).timeToDie = true;
                     return false;
                 }
                 else
                 {
-                    if (((RocketController)Level.RocketTable[fixB.UserData]) != null && !((RocketController)Level.RocketTable[fixB.UserData]).ricoed)
+                    if (Level.RocketTable[fixB.UserData] != null && !((RocketController)Level.RocketTable[fixB.UserData]).ricoed)
                         ((RocketController)Level.RocketTable[fixB.UserData]).Rocket.Velocity *= -1;
-                    if (((RocketController)Level.RocketTable[fixB.UserData]) != null)
+                    if (Level.RocketTable[fixB.UserData] != null)
                         ((RocketController)Level.RocketTable[fixB.UserData]).ricoed = true;
                     return true;
                 }

@@ -82,7 +82,6 @@ namespace Beck
             // Call once per frame: the edge checks compare against the state saved at the end of
             // the previous call.
             KeyboardState state = Keyboard.GetState();
-            MouseState mouseState = Mouse.GetState();
 
             // Left keys are checked first, so holding left and right together gives -1.
             if (state.IsKeyDown(Keys.A) || state.IsKeyDown(Keys.Left))
