@@ -39,15 +39,15 @@ namespace Beck
             // Left gives +π/2, right gives −π/2, up gives π, and down keeps 0.
             if (vecDir.X < 0)
             {
-                rotOut = 1.5707964f;
+                rotOut = MathHelper.PiOver2;
             }
             else if (vecDir.X > 0)
             {
-                rotOut = -1.5707964f;
+                rotOut = -MathHelper.PiOver2;
             }
             else if (vecDir.Y < 0)
             {
-                rotOut = 3.14159265f;
+                rotOut = MathHelper.Pi;
             }
 
             Laser.Rotation = rotOut;

@@ -358,7 +358,7 @@ namespace Beck
             Laser l = new Laser(spiderController.Spider.FiringPoint, spiderController.Spider.orientation, Level.World);
             LaserController laserController = new LaserController(l);
             // Lasers move at 7 times their unit direction.
-            laserController.Laser.Velocity = laserController.Laser.LaserDirection * 7;
+            laserController.Laser.Velocity = laserController.Laser.LaserDirection * Laser.LASER_SPEED;
             this.Level.LaserTable.Add(laserController.Laser, laserController);
             if (AU != null) AU.lazer_pew.Play();
         }
@@ -391,7 +391,7 @@ namespace Beck
             offset *= 45;
             Rocket r = new Rocket(elephantController.Elephant.Position + offset, elephantController.rocketDirection, Level.World);
             RocketController rocketController = new RocketController(r);
-            rocketController.Rocket.Velocity = Vector2.Normalize(elephantController.trunkDirection) * -5;
+            rocketController.Rocket.Velocity = Vector2.Normalize(elephantController.trunkDirection) * -Rocket.ROCKET_SPEED;
 
             this.Level.RocketTable.Add(rocketController.Rocket, rocketController);
             if (AU != null) AU.missile_launch.Play();

@@ -89,9 +89,9 @@ namespace Beck
                     // multiplied by 0.3 each update, for example 4.5, then 1.35, then 0.405, so
                     // the player stops within a few updates.
                     if (playerInput.Movement == 1)
-                        Player.VX = System.Math.Min(4.5f, Player.VX + 0.65f);
+                        Player.VX = System.Math.Min(Player.MAX_SPEED, Player.VX + 0.65f);
                     else if (playerInput.Movement == -1)
-                        Player.VX = System.Math.Max(-4.5f, Player.VX - 0.65f);
+                        Player.VX = System.Math.Max(-Player.MAX_SPEED, Player.VX - 0.65f);
                     else
                         Player.VX = Player.VX * 0.3f;
 
@@ -106,9 +106,9 @@ namespace Beck
                     // Air control is weaker and uneven: 0.3 per update to the right, 0.35 to the
                     // left. With no input, speed decays only by 0.9995 per update.
                     if (playerInput.Movement == 1)
-                        Player.VX = System.Math.Min(4.5f, Player.VX + 0.3f);
+                        Player.VX = System.Math.Min(Player.MAX_SPEED, Player.VX + 0.3f);
                     else if (playerInput.Movement == -1)
-                        Player.VX = System.Math.Max(-4.5f, Player.VX - 0.35f);
+                        Player.VX = System.Math.Max(-Player.MAX_SPEED, Player.VX - 0.35f);
                     Player.VX = Player.VX * 0.9995f;
                 }
             }
