@@ -39,12 +39,12 @@ namespace Beck
             this.Body.BodyType = BodyType.Static;
 
              // Creates a fixture for the door using
-            Vertices torsoShape = PolygonTools.CreateRectangle(
+            Vertices doorShape = PolygonTools.CreateRectangle(
                 ConvertUnits.ToSimUnits(5),
                 ConvertUnits.ToSimUnits(10)
             );
 
-            PolygonShape p = new PolygonShape(torsoShape, 1f);
+            PolygonShape p = new PolygonShape(doorShape, 1f);
 
             // The fixture carries the Door for contact lookups.
             Fixture fixture = this.Body.CreateFixture(p, this);

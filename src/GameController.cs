@@ -20,7 +20,7 @@ namespace Beck
         private InputController inputController;
         private LevelController levelController;
         private bool isPaused;
-        private bool iseMuted;
+        private bool isMuted;
         private bool isGameDeath;
 
         public bool menuTransition;
@@ -113,18 +113,18 @@ namespace Beck
             // The menu and end screens draw no level objects, so they get an empty list.
             if (endState || menuState) return objControlList;
             // get all terrain
-            List<TerrainController> terrianBackList = new List<TerrainController>();
+            List<TerrainController> terrainList = new List<TerrainController>();
             foreach (TerrainController tc in levelController.Level.TerrainTable.Values)
             {
-                    terrianBackList.Add(tc);
+                    terrainList.Add(tc);
             }
             // Sorts by X+Y in descending order. For example, terrain at (5,0) with sum 5 comes
             // before terrain at (1,2) with sum 3, so it is drawn first in both terrain passes.
-            terrianBackList.Sort((t1, t2) => -(t1.Terrain.Position.X + t1.Terrain.Position.Y).CompareTo(t2.Terrain.Position.X + t2.Terrain.Position.Y));
+            terrainList.Sort((t1, t2) => -(t1.Terrain.Position.X + t1.Terrain.Position.Y).CompareTo(t2.Terrain.Position.X + t2.Terrain.Position.Y));
             // the back terrain
-            for (int i = 0; i < terrianBackList.Count; i++)
+            for (int i = 0; i < terrainList.Count; i++)
             {
-                TerrainController tc = terrianBackList[i];
+                TerrainController tc = terrainList[i];
                 objControlList.Add(tc);
             }
 
@@ -157,11 +157,11 @@ namespace Beck
             objControlList.Add(levelController.Level.PlayerController);
             
             // then the front terrain
-            for (int i = 0; i < terrianBackList.Count; i++)
+            for (int i = 0; i < terrainList.Count; i++)
             {
                 // This second pass goes over the same list. Each TerrainController has now flipped
                 // to its front layer, so terrain is drawn over the ball and player.
-                TerrainController tc = terrianBackList[i];
+                TerrainController tc = terrainList[i];
                 objControlList.Add(tc);
             }
             objControlList.Add(levelController.Level.PlayerController);
@@ -232,8 +232,8 @@ namespace Beck
 
             // Uses the same debounce as pause. The mute state is pushed to MediaPlayer on every
             // update.
-            if (muteTimer == 0) iseMuted ^= inputController.isMuted;
-            MediaPlayer.IsMuted = iseMuted;
+            if (muteTimer == 0) isMuted ^= inputController.isMuted;
+            MediaPlayer.IsMuted = isMuted;
             if (muteTimer == 0 && inputController.isMuted) muteTimer = 40;
             muteTimer -= 1;
             if (muteTimer < 0) muteTimer = 0;

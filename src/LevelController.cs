@@ -36,7 +36,7 @@ namespace Beck
         //Level Succeeded timer.
         public int successTimer;
 
-        private int almostTime;
+        private int superChargeDelay;
 
         private MouseState lastState;
         
@@ -85,7 +85,7 @@ namespace Beck
             MakeDoor(lp.DoorInfo.Item1, lp.DoorInfo.Item2, Level.World);
             MakePlayer(lp.PlayerInfo.Item1, lp.PlayerInfo.Item2, Level.World);
             this.successTimer = -1;
-            almostTime = 0;
+            superChargeDelay = 0;
 
             foreach (Tuple<float, float, float, float, int, int> spider in lp.SpiderList)
             {
@@ -329,9 +329,9 @@ namespace Beck
         /// <summary>
         /// This creates a spider.
         /// </summary>
-        public void MakeSpider(Vector2 pos, Vector2 bounds, int spider_type, int s)
+        public void MakeSpider(Vector2 pos, Vector2 bounds, int spider_type, int shoot)
         {
-            SpiderController spiderController = new SpiderController(new Spider(pos, this.Level.World, bounds, spider_type), s);
+            SpiderController spiderController = new SpiderController(new Spider(pos, this.Level.World, bounds, spider_type), shoot);
             this.Level.EnemyTable.Add(spiderController.Spider, spiderController);
         }
         /// <summary>
@@ -400,22 +400,22 @@ namespace Beck
         /// This kills the player.
         /// </summary>
         /// <param name="deadEnemy"></param>
-        public void RemovePlayer(PlayerController deadEnemy)
+        public void RemovePlayer(PlayerController deadPlayer)
         {
-            if (deadEnemy == null)
+            if (deadPlayer == null)
                 return;
-            if (deadEnemy.Player == null)
+            if (deadPlayer.Player == null)
             {
-                deadEnemy = null;
+                deadPlayer = null;
                 return;
             }
-            MakePlayerDeath(deadEnemy);
+            MakePlayerDeath(deadPlayer);
 
             // Level.PlayerController becomes null here. Code that reads it afterward without
             // checking for null would throw.
             this.Level.PlayerController = null;
-            deadEnemy.SelfDestruct();
-            deadEnemy = null;
+            deadPlayer.SelfDestruct();
+            deadPlayer = null;
         }
         /// <summary>
         /// This removes a rocket.
@@ -747,16 +747,16 @@ namespace Beck
                 // Starts the super-charge delay. This call bumps it to 2, and the next three calls
                 // reach 3, 4 and 5. On the third call after the throw, SuperCharge is true for
                 // exactly one frame, then the counter returns to 0.
-                almostTime = 1;
+                superChargeDelay = 1;
             }
 
 
-            if (almostTime > 0)
-                almostTime++;
-            if (almostTime == 5)
+            if (superChargeDelay > 0)
+                superChargeDelay++;
+            if (superChargeDelay == 5)
             {
                 playerInput.SuperCharge = true;
-                almostTime = 0;
+                superChargeDelay = 0;
             }
             else
                 playerInput.SuperCharge = false;

@@ -16,14 +16,14 @@ namespace Beck
             set { spider = value; }
         }
 
-        public SpiderController(Spider spider, int s)
+        public SpiderController(Spider spider, int shoot)
         {
             this.Spider = spider;
             this.Enemy = this.Spider;
-            // s is the firing interval in updates. It is kept to reload fire_time after every
+            // shoot is the firing interval in updates. It is kept to reload fire_time after every
             // shot.
-            shoot = s;
-            this.Spider.fire_time = s;
+            this.shoot = shoot;
+            this.Spider.fire_time = shoot;
         }
 
         public override void Remake()

@@ -51,7 +51,7 @@ namespace Beck
             // the edge, with ghost vertices on the horizontal sides
             float ghost = ConvertUnits.ToSimUnits(20f);
             EdgeShape e0;
-            Fixture frontFoot;
+            Fixture fixture;
             bool hasGhosts;
             if (dir == 0)
             {
@@ -77,9 +77,9 @@ namespace Beck
             e0.HasVertex3 = hasGhosts;
             e0.Vertex0 = new Vector2(e0.Vertex1.X - ghost, e0.Vertex1.Y - ghost);
             e0.Vertex3 = new Vector2(e0.Vertex2.X + ghost, e0.Vertex1.Y + ghost);
-            frontFoot = Body.CreateFixture(e0, this);
-            frontFoot.Friction = 0.1f;
-            frontFoot.Restitution = 0;
+            fixture = Body.CreateFixture(e0, this);
+            fixture.Friction = 0.1f;
+            fixture.Restitution = 0;
         }
 
 	}
