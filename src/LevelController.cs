@@ -982,142 +982,142 @@ namespace Beck
         private bool ContactStarted(Contact contact)
         {
           
-            Body fixA = contact.FixtureA.Body;
-            Body fixB = contact.FixtureB.Body;
+            Body bodyA = contact.FixtureA.Body;
+            Body bodyB = contact.FixtureB.Body;
 
-            String fixAS =  ((ObjectModel)fixA.UserData).Tag;
-            String fixBS = ((ObjectModel)fixB.UserData).Tag;
+            String tagA =  ((ObjectModel)bodyA.UserData).Tag;
+            String tagB = ((ObjectModel)bodyB.UserData).Tag;
 
             
             // Once the player is dead, every contact involving the player is ignored.
-            if ((fixAS == "Player" || fixBS == "Player") && Level.PlayerController.Player.isDead == true)
+            if ((tagA == "Player" || tagB == "Player") && Level.PlayerController.Player.isDead == true)
             {
                 return false;
             }
 
-            if (fixAS == "Ball" && fixBS == "Player" ||
-                fixBS == "Ball" && fixAS == "Player")
+            if (tagA == "Ball" && tagB == "Player" ||
+                tagB == "Ball" && tagA == "Player")
             {
                 // A catch disables the contact, so the ball does not bounce off the player it
                 // returns to. When the catch is refused, the ball collides normally.
                 return CatchBall();
             }
-            else if (fixAS == "Floor" && fixBS == "Laser" ||
-                fixBS == "Floor" && fixAS == "Laser" ||
-                fixAS == "Elephant" && fixBS == "Laser" ||
-                fixBS == "Elephant" && fixAS == "Laser" ||
-                fixAS == "Rhino" && fixBS == "Laser" ||
-                fixBS == "Rhino" && fixAS == "Laser")
+            else if (tagA == "Floor" && tagB == "Laser" ||
+                tagB == "Floor" && tagA == "Laser" ||
+                tagA == "Elephant" && tagB == "Laser" ||
+                tagB == "Elephant" && tagA == "Laser" ||
+                tagA == "Rhino" && tagB == "Laser" ||
+                tagB == "Rhino" && tagA == "Laser")
             {
-                if (fixAS == "Laser")
+                if (tagA == "Laser")
                 {
-                    MakeLazerSplash((LaserController)Level.LaserTable[fixA.UserData]);
-                    RemoveLaser((LaserController)Level.LaserTable[fixA.UserData]);
+                    MakeLazerSplash((LaserController)Level.LaserTable[bodyA.UserData]);
+                    RemoveLaser((LaserController)Level.LaserTable[bodyA.UserData]);
                 }
-                if (fixBS == "Laser")
+                if (tagB == "Laser")
                 {
-                    MakeLazerSplash((LaserController)Level.LaserTable[fixB.UserData]);
-                    RemoveLaser((LaserController)Level.LaserTable[fixB.UserData]);
+                    MakeLazerSplash((LaserController)Level.LaserTable[bodyB.UserData]);
+                    RemoveLaser((LaserController)Level.LaserTable[bodyB.UserData]);
                 }
             }
-            else if (fixAS == "Elephant" && fixBS == "Rocket" ||
-                fixBS == "Elephant" && fixAS == "Rocket")
+            else if (tagA == "Elephant" && tagB == "Rocket" ||
+                tagB == "Elephant" && tagA == "Rocket")
             {
-                if (fixAS == "Rocket" && Level.RocketTable[fixA.UserData] != null && ((RocketController)Level.RocketTable[fixA.UserData]).ricoed == true)
+                if (tagA == "Rocket" && Level.RocketTable[bodyA.UserData] != null && ((RocketController)Level.RocketTable[bodyA.UserData]).ricoed == true)
                 {
-                    MakeMissileExplosion((RocketController)Level.RocketTable[fixA.UserData]);
-                    RemoveRocket((RocketController)Level.RocketTable[fixA.UserData]);
-                    ((ElephantController)Level.EnemyTable[fixB.UserData]).timeToDie = true;
+                    MakeMissileExplosion((RocketController)Level.RocketTable[bodyA.UserData]);
+                    RemoveRocket((RocketController)Level.RocketTable[bodyA.UserData]);
+                    ((ElephantController)Level.EnemyTable[bodyB.UserData]).timeToDie = true;
                     Level.PlayerController.Player.Charge += 1;
                 }
-                if (fixBS == "Rocket" && Level.RocketTable[fixB.UserData] != null && ((RocketController)Level.RocketTable[fixB.UserData]).ricoed == true)
+                if (tagB == "Rocket" && Level.RocketTable[bodyB.UserData] != null && ((RocketController)Level.RocketTable[bodyB.UserData]).ricoed == true)
                 {
-                    MakeMissileExplosion((RocketController)Level.RocketTable[fixB.UserData]);
-                    RemoveRocket((RocketController)Level.RocketTable[fixB.UserData]);
-                    ((ElephantController)Level.EnemyTable[fixA.UserData]).timeToDie = true;
+                    MakeMissileExplosion((RocketController)Level.RocketTable[bodyB.UserData]);
+                    RemoveRocket((RocketController)Level.RocketTable[bodyB.UserData]);
+                    ((ElephantController)Level.EnemyTable[bodyA.UserData]).timeToDie = true;
                     Level.PlayerController.Player.Charge += 1;
                 }
                 return false;
             }
-            else if (fixAS == "Floor" && fixBS == "Rocket" ||
-                fixBS == "Floor" && fixAS == "Rocket" || 
-                fixAS == "Spider" && fixBS == "Rocket" ||
-                fixBS == "Spider" && fixAS == "Rocket" ||
-                fixAS == "Rhino" && fixBS == "Rocket" ||
-                fixBS == "Rhino" && fixAS == "Rocket")
+            else if (tagA == "Floor" && tagB == "Rocket" ||
+                tagB == "Floor" && tagA == "Rocket" || 
+                tagA == "Spider" && tagB == "Rocket" ||
+                tagB == "Spider" && tagA == "Rocket" ||
+                tagA == "Rhino" && tagB == "Rocket" ||
+                tagB == "Rhino" && tagA == "Rocket")
             {   
-                if (fixAS == "Rocket")
+                if (tagA == "Rocket")
                 {
-                    MakeMissileExplosion((RocketController)Level.RocketTable[fixA.UserData]);
+                    MakeMissileExplosion((RocketController)Level.RocketTable[bodyA.UserData]);
                     // Only a ricoed rocket kills a spider. Charge is awarded only the first time,
                     // while timeToDie is still false. The explosion and rocket removal happen for
                     // any rocket in this branch.
-                    if (Level.RocketTable[fixA.UserData] != null && ((RocketController)Level.RocketTable[fixA.UserData]).ricoed == true && fixBS == "Spider")
+                    if (Level.RocketTable[bodyA.UserData] != null && ((RocketController)Level.RocketTable[bodyA.UserData]).ricoed == true && tagB == "Spider")
                     {
-                        if (!((SpiderController)Level.EnemyTable[fixB.UserData]).timeToDie)
+                        if (!((SpiderController)Level.EnemyTable[bodyB.UserData]).timeToDie)
                             Level.PlayerController.Player.Charge += 1;
-                        ((SpiderController)Level.EnemyTable[fixB.UserData]).timeToDie = true;
+                        ((SpiderController)Level.EnemyTable[bodyB.UserData]).timeToDie = true;
                     }
-                    RemoveRocket((RocketController)Level.RocketTable[fixA.UserData]);
+                    RemoveRocket((RocketController)Level.RocketTable[bodyA.UserData]);
                 }
-                if (fixBS == "Rocket")
+                if (tagB == "Rocket")
                 {
-                    MakeMissileExplosion((RocketController)Level.RocketTable[fixB.UserData]);
-                    if (Level.RocketTable[fixB.UserData] != null && ((RocketController)Level.RocketTable[fixB.UserData]).ricoed == true && fixAS == "Spider")
+                    MakeMissileExplosion((RocketController)Level.RocketTable[bodyB.UserData]);
+                    if (Level.RocketTable[bodyB.UserData] != null && ((RocketController)Level.RocketTable[bodyB.UserData]).ricoed == true && tagA == "Spider")
                     {
-                        if (!((SpiderController)Level.EnemyTable[fixA.UserData]).timeToDie)
+                        if (!((SpiderController)Level.EnemyTable[bodyA.UserData]).timeToDie)
                             Level.PlayerController.Player.Charge += 1;
-                        ((SpiderController)Level.EnemyTable[fixA.UserData]).timeToDie = true;
+                        ((SpiderController)Level.EnemyTable[bodyA.UserData]).timeToDie = true;
                     }
-                    RemoveRocket((RocketController)Level.RocketTable[fixB.UserData]);
+                    RemoveRocket((RocketController)Level.RocketTable[bodyB.UserData]);
                 }
             }
-            else if (fixAS == "Rocket" && fixBS == "Ball")
+            else if (tagA == "Rocket" && tagB == "Ball")
             {
                 // A super-charged ball destroys the rocket and passes through it. Otherwise the
                 // ball bounces off the rocket, which is marked ricoed and, the first time, sent
                 // back the way it came.
                 if (this.Level.PlayerController.Player.SuperChargeCooldown > 0)
                 {
-                    if (Level.RocketTable[fixA.UserData] != null)
-                        ((RocketController)Level.RocketTable[fixA.UserData]).timeToDie = true;
+                    if (Level.RocketTable[bodyA.UserData] != null)
+                        ((RocketController)Level.RocketTable[bodyA.UserData]).timeToDie = true;
                     return false;
                 }
                 else
                 {
-                    if (Level.RocketTable[fixA.UserData] != null && !((RocketController)Level.RocketTable[fixA.UserData]).ricoed)
-                        ((RocketController)Level.RocketTable[fixA.UserData]).Rocket.Velocity *= -1;
-                    if (Level.RocketTable[fixA.UserData] != null)
-                        ((RocketController)Level.RocketTable[fixA.UserData]).ricoed = true;
+                    if (Level.RocketTable[bodyA.UserData] != null && !((RocketController)Level.RocketTable[bodyA.UserData]).ricoed)
+                        ((RocketController)Level.RocketTable[bodyA.UserData]).Rocket.Velocity *= -1;
+                    if (Level.RocketTable[bodyA.UserData] != null)
+                        ((RocketController)Level.RocketTable[bodyA.UserData]).ricoed = true;
                     return true;
                 }
-            }else if(fixBS == "Rocket" && fixAS == "Ball")
+            }else if(tagB == "Rocket" && tagA == "Ball")
             {
                 if (this.Level.PlayerController.Player.SuperChargeCooldown > 0)
                 {
-                    if (Level.RocketTable[fixB.UserData] != null)
-                        ((RocketController)Level.RocketTable[fixB.UserData]).timeToDie = true;
+                    if (Level.RocketTable[bodyB.UserData] != null)
+                        ((RocketController)Level.RocketTable[bodyB.UserData]).timeToDie = true;
                     return false;
                 }
                 else
                 {
-                    if (Level.RocketTable[fixB.UserData] != null && !((RocketController)Level.RocketTable[fixB.UserData]).ricoed)
-                        ((RocketController)Level.RocketTable[fixB.UserData]).Rocket.Velocity *= -1;
-                    if (Level.RocketTable[fixB.UserData] != null)
-                        ((RocketController)Level.RocketTable[fixB.UserData]).ricoed = true;
+                    if (Level.RocketTable[bodyB.UserData] != null && !((RocketController)Level.RocketTable[bodyB.UserData]).ricoed)
+                        ((RocketController)Level.RocketTable[bodyB.UserData]).Rocket.Velocity *= -1;
+                    if (Level.RocketTable[bodyB.UserData] != null)
+                        ((RocketController)Level.RocketTable[bodyB.UserData]).ricoed = true;
                     return true;
                 }
             }
-            else if (fixAS == "Spider" && fixBS == "Player"  ||
-                fixBS == "Spider" && fixAS == "Player" ||
-                fixBS == "Rhino" && fixAS == "Player" ||
-                fixAS == "Rhino" && fixBS == "Player" ||
-                fixBS == "Elephant" && fixAS == "Player" ||
-                fixAS == "Elephant" && fixBS == "Player" ||
-                fixBS == "Rocket" && fixAS == "Player" ||
-                fixAS == "Rocket" && fixBS == "Player" ||
-                fixBS == "Laser" && fixAS == "Player" ||
-                fixAS == "Laser" && fixBS == "Player")
+            else if (tagA == "Spider" && tagB == "Player"  ||
+                tagB == "Spider" && tagA == "Player" ||
+                tagB == "Rhino" && tagA == "Player" ||
+                tagA == "Rhino" && tagB == "Player" ||
+                tagB == "Elephant" && tagA == "Player" ||
+                tagA == "Elephant" && tagB == "Player" ||
+                tagB == "Rocket" && tagA == "Player" ||
+                tagA == "Rocket" && tagB == "Player" ||
+                tagB == "Laser" && tagA == "Player" ||
+                tagA == "Laser" && tagB == "Player")
             {
                 // Rockets and lasers that touch the player are always consumed with their effect.
                 // The level fails only if the player is neither disabled nor invincible, which
@@ -1125,25 +1125,25 @@ namespace Beck
                 if (this.Level.PlayerController.Player.isDead == true && this.Level.PlayerController.Player.disabled == true)
                     return false;
 
-                if (fixAS == "Rocket")
+                if (tagA == "Rocket")
                 {
-                    MakeMissileExplosion((RocketController)Level.RocketTable[fixA.UserData]);
-                    RemoveRocket((RocketController)Level.RocketTable[fixA.UserData]);
+                    MakeMissileExplosion((RocketController)Level.RocketTable[bodyA.UserData]);
+                    RemoveRocket((RocketController)Level.RocketTable[bodyA.UserData]);
                 }
-                if (fixBS == "Rocket")
+                if (tagB == "Rocket")
                 {
-                    MakeMissileExplosion((RocketController)Level.RocketTable[fixB.UserData]);
-                    RemoveRocket((RocketController)Level.RocketTable[fixB.UserData]);
+                    MakeMissileExplosion((RocketController)Level.RocketTable[bodyB.UserData]);
+                    RemoveRocket((RocketController)Level.RocketTable[bodyB.UserData]);
                 }
-                if (fixAS == "Laser")
+                if (tagA == "Laser")
                 {
-                    MakeLazerSplash((LaserController)Level.LaserTable[fixA.UserData]);
-                    RemoveLaser((LaserController)Level.LaserTable[fixA.UserData]);
+                    MakeLazerSplash((LaserController)Level.LaserTable[bodyA.UserData]);
+                    RemoveLaser((LaserController)Level.LaserTable[bodyA.UserData]);
                 }
-                if (fixBS == "Laser")
+                if (tagB == "Laser")
                 {
-                    MakeLazerSplash((LaserController)Level.LaserTable[fixB.UserData]);
-                    RemoveLaser((LaserController)Level.LaserTable[fixB.UserData]);
+                    MakeLazerSplash((LaserController)Level.LaserTable[bodyB.UserData]);
+                    RemoveLaser((LaserController)Level.LaserTable[bodyB.UserData]);
                 }
 
                 if (this.Level.PlayerController.Player.disabled == false && this.Level.PlayerController.Player.isInvincible == false)
@@ -1152,26 +1152,26 @@ namespace Beck
                 }
                 return false;
             }
-            else if (fixAS == "Ball" && fixBS == "Spider" && Level.EnemyTable.ContainsKey(fixB.UserData))
+            else if (tagA == "Ball" && tagB == "Spider" && Level.EnemyTable.ContainsKey(bodyB.UserData))
             {
 
                 // Charge is awarded once per spider, and only for an ordinary throw. A
                 // super-charged ball kills without charge and passes through (false) rather than
                 // bouncing.
-                if (((SpiderController)Level.EnemyTable[fixB.UserData]).timeToDie == false && Level.PlayerController.Player.SuperChargeCooldown == 0)
+                if (((SpiderController)Level.EnemyTable[bodyB.UserData]).timeToDie == false && Level.PlayerController.Player.SuperChargeCooldown == 0)
                     Level.PlayerController.Player.Charge += 1;
-                ((SpiderController)Level.EnemyTable[fixB.UserData]).timeToDie = true;
+                ((SpiderController)Level.EnemyTable[bodyB.UserData]).timeToDie = true;
                     
                 if (Level.PlayerController.Player.SuperChargeCooldown > 0)
                 {
                     return false;
                 }
                 
-            }else if (fixAS == "Spider" && fixBS == "Ball" && Level.EnemyTable.ContainsKey(fixA.UserData))
+            }else if (tagA == "Spider" && tagB == "Ball" && Level.EnemyTable.ContainsKey(bodyA.UserData))
             {
-                if (((SpiderController)Level.EnemyTable[fixA.UserData]).timeToDie == false && Level.PlayerController.Player.SuperChargeCooldown == 0)
+                if (((SpiderController)Level.EnemyTable[bodyA.UserData]).timeToDie == false && Level.PlayerController.Player.SuperChargeCooldown == 0)
                     Level.PlayerController.Player.Charge += 1;
-                ((SpiderController)Level.EnemyTable[fixA.UserData]).timeToDie = true;
+                ((SpiderController)Level.EnemyTable[bodyA.UserData]).timeToDie = true;
                 
                 if (Level.PlayerController.Player.SuperChargeCooldown > 0)
                 {
@@ -1179,93 +1179,93 @@ namespace Beck
                 }
                 return true;
             }
-            else if (fixAS == "Ball" && fixBS == "Elephant" && Level.EnemyTable.ContainsKey(fixB.UserData))
+            else if (tagA == "Ball" && tagB == "Elephant" && Level.EnemyTable.ContainsKey(bodyB.UserData))
             {
                 // Same rule as the spider: charge only on the first hit and without super charge.
                 // A super-charged ball passes through.
-                if (((ElephantController)Level.EnemyTable[fixB.UserData]).timeToDie == false && Level.PlayerController.Player.SuperChargeCooldown == 0)
+                if (((ElephantController)Level.EnemyTable[bodyB.UserData]).timeToDie == false && Level.PlayerController.Player.SuperChargeCooldown == 0)
                     Level.PlayerController.Player.Charge += 1;
-                ((ElephantController)Level.EnemyTable[fixB.UserData]).timeToDie = true;
+                ((ElephantController)Level.EnemyTable[bodyB.UserData]).timeToDie = true;
                 if (Level.PlayerController.Player.SuperChargeCooldown > 0)
                 {
                     return false;
                 }
             }
-            else if (fixAS == "Elephant" && fixBS == "Ball" && Level.EnemyTable.ContainsKey(fixA.UserData))
+            else if (tagA == "Elephant" && tagB == "Ball" && Level.EnemyTable.ContainsKey(bodyA.UserData))
             {
-                if (((ElephantController)Level.EnemyTable[fixA.UserData]).timeToDie == false && Level.PlayerController.Player.SuperChargeCooldown == 0)
+                if (((ElephantController)Level.EnemyTable[bodyA.UserData]).timeToDie == false && Level.PlayerController.Player.SuperChargeCooldown == 0)
                     Level.PlayerController.Player.Charge += 1;
-                ((ElephantController)Level.EnemyTable[fixA.UserData]).timeToDie = true;
+                ((ElephantController)Level.EnemyTable[bodyA.UserData]).timeToDie = true;
                 if (Level.PlayerController.Player.SuperChargeCooldown > 0)
                 {
                     return false;
                 }
             }
-            else if (fixAS == "Ball" && fixBS == "Rhino" && Level.EnemyTable.ContainsKey(fixB.UserData))
+            else if (tagA == "Ball" && tagB == "Rhino" && Level.EnemyTable.ContainsKey(bodyB.UserData))
             {
                 // Ball against rhino. rightSide decides whether the ball struck the side that can
                 // kill. From the other side, a super-charged ball only sets shattered and bounces
                 // off. A normal ball bounces off an unshattered rhino without harming it. Once
                 // shattered, a hit from either side falls through to the kill below.
-                if (!rightSide(((Ball)fixA.UserData), ((Rhino)fixB.UserData)) && Level.PlayerController.Player.SuperChargeCooldown > 0)
+                if (!rightSide(((Ball)bodyA.UserData), ((Rhino)bodyB.UserData)) && Level.PlayerController.Player.SuperChargeCooldown > 0)
                 {
-                    ((RhinoController)Level.EnemyTable[fixB.UserData]).shattered = true;
+                    ((RhinoController)Level.EnemyTable[bodyB.UserData]).shattered = true;
                     if (AU != null) AU.rino_break.Play();
                     return true;
                 }
-                else if (!rightSide(((Ball)fixA.UserData), ((Rhino)fixB.UserData)) && !((RhinoController)Level.EnemyTable[fixB.UserData]).shattered)
+                else if (!rightSide(((Ball)bodyA.UserData), ((Rhino)bodyB.UserData)) && !((RhinoController)Level.EnemyTable[bodyB.UserData]).shattered)
                     return true;
                     
-                if (((RhinoController)Level.EnemyTable[fixB.UserData]).timeToDie == false && Level.PlayerController.Player.SuperChargeCooldown == 0)
+                if (((RhinoController)Level.EnemyTable[bodyB.UserData]).timeToDie == false && Level.PlayerController.Player.SuperChargeCooldown == 0)
                     Level.PlayerController.Player.Charge += 1;
-                ((RhinoController)Level.EnemyTable[fixB.UserData]).timeToDie = true;
+                ((RhinoController)Level.EnemyTable[bodyB.UserData]).timeToDie = true;
                 if (Level.PlayerController.Player.SuperChargeCooldown > 0)
                 {
                     return false;
                 }
             }
-            else if (fixAS == "Rhino" && fixBS == "Ball" && Level.EnemyTable.ContainsKey(fixA.UserData))
+            else if (tagA == "Rhino" && tagB == "Ball" && Level.EnemyTable.ContainsKey(bodyA.UserData))
             {
-                if (!rightSide(((Ball)fixB.UserData), ((Rhino)fixA.UserData)) && Level.PlayerController.Player.SuperChargeCooldown > 0)
+                if (!rightSide(((Ball)bodyB.UserData), ((Rhino)bodyA.UserData)) && Level.PlayerController.Player.SuperChargeCooldown > 0)
                 {
-                    ((RhinoController)Level.EnemyTable[fixA.UserData]).shattered = true;
+                    ((RhinoController)Level.EnemyTable[bodyA.UserData]).shattered = true;
                     if (AU != null) AU.rino_break.Play();
                     return true;
                 }
-                else if (!rightSide(((Ball)fixB.UserData), ((Rhino)fixA.UserData)) && !((RhinoController)Level.EnemyTable[fixA.UserData]).shattered)
+                else if (!rightSide(((Ball)bodyB.UserData), ((Rhino)bodyA.UserData)) && !((RhinoController)Level.EnemyTable[bodyA.UserData]).shattered)
                     return true;
-                if (((RhinoController)Level.EnemyTable[fixA.UserData]).timeToDie == false && Level.PlayerController.Player.SuperChargeCooldown == 0)
+                if (((RhinoController)Level.EnemyTable[bodyA.UserData]).timeToDie == false && Level.PlayerController.Player.SuperChargeCooldown == 0)
                     Level.PlayerController.Player.Charge += 1;
-                ((RhinoController)Level.EnemyTable[fixA.UserData]).timeToDie = true;
+                ((RhinoController)Level.EnemyTable[bodyA.UserData]).timeToDie = true;
                 if (Level.PlayerController.Player.SuperChargeCooldown > 0)
                 {
                     return false;
                 }
             }
-            else if (fixAS == "Floor"  && fixBS == "Floor" ||
-                fixAS == "Door"  && fixBS == "Ball" ||
-                fixAS == "Ball"  && fixBS == "Door" ||
-                fixAS == "Laser" && fixBS == "Spider" ||
-                fixBS == "Laser" && fixAS == "Spider" ||
-                fixAS == "Laser"  && fixBS == "Ball"  ||
-                fixBS == "Laser"  && fixAS == "Ball"  ||
-                fixAS == "Laser"  && fixBS == "Laser" ||
-                fixBS == "Rocket" && fixAS == "Rocket" ||
-                fixAS == "Elephant" && fixBS == "Rocket" ||
-                fixBS == "Elephant" && fixAS == "Rocket" ||
-                fixAS == "Door" && fixBS == "Laser" ||
-                fixBS == "Door" && fixAS == "Laser" ||
-                fixAS == "Door" && fixBS == "Rocket" ||
-                fixBS == "Door" && fixAS == "Rocket" ||
-                fixAS == "Door" && fixBS == "Rhino" ||
-                fixBS == "Door" && fixAS == "Rhino" ||
-                fixAS == "Rocket" && fixBS == "Laser" ||
-                fixBS == "Rocket" && fixAS == "Laser")
+            else if (tagA == "Floor"  && tagB == "Floor" ||
+                tagA == "Door"  && tagB == "Ball" ||
+                tagA == "Ball"  && tagB == "Door" ||
+                tagA == "Laser" && tagB == "Spider" ||
+                tagB == "Laser" && tagA == "Spider" ||
+                tagA == "Laser"  && tagB == "Ball"  ||
+                tagB == "Laser"  && tagA == "Ball"  ||
+                tagA == "Laser"  && tagB == "Laser" ||
+                tagB == "Rocket" && tagA == "Rocket" ||
+                tagA == "Elephant" && tagB == "Rocket" ||
+                tagB == "Elephant" && tagA == "Rocket" ||
+                tagA == "Door" && tagB == "Laser" ||
+                tagB == "Door" && tagA == "Laser" ||
+                tagA == "Door" && tagB == "Rocket" ||
+                tagB == "Door" && tagA == "Rocket" ||
+                tagA == "Door" && tagB == "Rhino" ||
+                tagB == "Door" && tagA == "Rhino" ||
+                tagA == "Rocket" && tagB == "Laser" ||
+                tagB == "Rocket" && tagA == "Laser")
             {
                 return false;
             }
-            else if ( fixAS == "Door"  && fixBS == "Player" ||
-                      fixBS == "Door"  && fixAS == "Player")
+            else if ( tagA == "Door"  && tagB == "Player" ||
+                      tagB == "Door"  && tagA == "Player")
             {
                 // The exit is allowed only while no ball is out. It starts the 50-frame success
                 // countdown, disables the player, makes the player invincible and clears Failed,
@@ -1295,11 +1295,11 @@ namespace Beck
         /// </summary>
         private void ContactEnded(Contact contact)
         {
-            Body fixA = contact.FixtureA.Body;
-            Body fixB = contact.FixtureB.Body;
+            Body bodyA = contact.FixtureA.Body;
+            Body bodyB = contact.FixtureB.Body;
 
-            String fixAS = ((ObjectModel)fixA.UserData).Tag;
-            String fixBS = ((ObjectModel)fixB.UserData).Tag;
+            String tagA = ((ObjectModel)bodyA.UserData).Tag;
+            String tagB = ((ObjectModel)bodyB.UserData).Tag;
         }
     }
 }
