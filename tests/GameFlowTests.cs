@@ -6,7 +6,8 @@ using Xunit;
 namespace Beck.Tests
 {
     /// <summary>
-    /// Jobs 1, 2 and 9 to 13: the GameController as Game1 runs it, one update per frame.
+    /// The menu, level select, abilities, death, door, pause and prompts: the GameController as
+    /// Game1 runs it, one update per frame.
     /// </summary>
     public class GameFlowTests : LevelFiles
     {

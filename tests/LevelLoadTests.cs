@@ -7,7 +7,7 @@ using Xunit;
 namespace Beck.Tests
 {
     /// <summary>
-    /// Job 3: a level file is read, scaled to the world and built into bodies.
+    /// Loading a level: a level file is read, scaled to the world and built into bodies.
     /// </summary>
     public class LevelLoadTests : LevelFiles
     {

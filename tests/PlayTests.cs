@@ -6,7 +6,7 @@ using Xunit;
 namespace Beck.Tests
 {
     /// <summary>
-    /// Jobs 4 to 8: one running level, driven as GameController drives it.
+    /// Moving, throwing and the enemies: one running level, driven as GameController drives it.
     /// </summary>
     public class PlayTests : LevelFiles
     {

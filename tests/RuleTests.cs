@@ -5,7 +5,7 @@ using Xunit;
 namespace Beck.Tests
 {
     /// <summary>
-    /// The rules the jobs rest on.
+    /// The rules that play rests on.
     /// </summary>
     public class RuleTests : LevelFiles
     {
